@@ -1,0 +1,53 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class IslandPoolController : MonoBehaviour
+{
+    public GameObject waterLevelMesh;
+    private float offset_;
+    private Renderer myMaterial;
+    public Transform initialPos, EndPosition;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    /// <summary>
+    /// true starts the pool rising from its current height. false puts the water level back at
+    /// initialPos.
+    /// </summary>
+    public void fillPool(bool value)
+    {
+        if (value)
+        {
+            StartCoroutine(fillPoolCoroutine());
+        }
+        else
+        {
+            StopCoroutine(fillPoolCoroutine());
+            waterLevelMesh.gameObject.transform.localPosition = initialPos.localPosition;
+        }
+    }
+
+    /// <summary>
+    /// Rises 0.02 local units per frame until it reaches EndPosition's y, so the speed depends on
+    /// frame rate. A gap of 1 unit takes 50 frames and can overshoot by up to 0.02.
+    /// </summary>
+    private IEnumerator fillPoolCoroutine()
+    {
+        while (waterLevelMesh.gameObject.transform.localPosition.y < EndPosition.localPosition.y)
+        {
+            waterLevelMesh.gameObject.transform.localPosition = new Vector3(waterLevelMesh.gameObject.transform.localPosition.x, waterLevelMesh.gameObject.transform.localPosition.y + 0.02f, waterLevelMesh.gameObject.transform.localPosition.z);
+            yield return null;
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
