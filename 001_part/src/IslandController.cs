@@ -9,11 +9,11 @@ using UnityEngine;
 public class IslandController : MonoBehaviour
 {
     public GameObject islandModel;
-    public IslandWaterColorController watertintController;
-    public IslandMovementScript islandMovementController;
-    public IslandTextsController islandTextsController;
-    public IslandParticlesController islandParticlesController;
-    public IslandLogoController firstLogo, secondLogo, thirdLogo;
+    public moveOffSet watertintController;
+    public island_emerged islandMovementController;
+    public textosControl islandTextsController;
+    public particulasEmision islandParticlesController;
+    public logoControl firstLogo, secondLogo, thirdLogo;
     public IslandPoolController islandPoolController;
     public GameObject islandFbx;
     public GameObject light;
@@ -43,16 +43,16 @@ public class IslandController : MonoBehaviour
     public void callStopSequence()
     {
         StopCoroutine(beginSequence());
-        watertintController.changeColor(false);
-        islandMovementController.moveIsland(false);
+        watertintController.foundTarget(false);
+        islandMovementController.foundTarget(false);
 
-        firstLogo.showLogo(false);
-        secondLogo.showLogo(false);
-        thirdLogo.showLogo(false);
+        firstLogo.foundTarget(false);
+        secondLogo.foundTarget(false);
+        thirdLogo.foundTarget(false);
 
-        islandParticlesController.playEffects(false);
+        islandParticlesController.foundTarget(false);
 
-        islandTextsController.showInfo(false);
+        islandTextsController.foundTarget(false);
         islandTextsController.hideInfo();
 
         islandPoolController.fillPool(false);
@@ -75,20 +75,20 @@ public class IslandController : MonoBehaviour
         // this object is instantiated. Start runs only after that.
         intializeComponents();
         light.SetActive(true);
-        watertintController.changeColor(true);
-        islandMovementController.moveIsland(true);
+        watertintController.foundTarget(true);
+        islandMovementController.foundTarget(true);
 
-        firstLogo.showLogo(true);
-        secondLogo.showLogo(true);
-        thirdLogo.showLogo(true);
+        firstLogo.foundTarget(true);
+        secondLogo.foundTarget(true);
+        thirdLogo.foundTarget(true);
 
         // Texts appear 10.5 s after the start, effects at 11 s, and the pool starts filling at 20
         // s.
         yield return new WaitForSeconds(10.5f);
-        islandTextsController.showInfo(true);
+        islandTextsController.foundTarget(true);
 
         yield return new WaitForSeconds(0.5f);
-        islandParticlesController.playEffects(true);
+        islandParticlesController.foundTarget(true);
 
         yield return new WaitForSeconds(9.0f);
         islandPoolController.fillPool(true);

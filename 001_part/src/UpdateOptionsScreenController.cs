@@ -5,7 +5,7 @@ public class UpdateOptionsScreenController : MonoBehaviour {
 	public orientationController iPhoneTobBar,iPadTopBar;
 	
 		
-	public MessageTopBarsController topBarsController;
+	public webViewOrientaionController topBarsController;
 	
 	// Use this for initialization
 	void Start () {

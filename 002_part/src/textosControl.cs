@@ -29,6 +29,13 @@ public class textosControl : MonoBehaviour {
 			anima_textos = 0;
 	}
 	
+	public virtual void hideInfo(){
+		// Every caption is hidden at once.
+		for(int i = 0 ; i < textos.Length; i++){
+			textos[i].SendMessage("zeroAlpha");
+		}
+	}
+
 	// Update is called once per frame
 	public virtual void Update () {
 		switch (anima_textos){
