@@ -24,6 +24,9 @@ public static partial class Scenes
 	public static EasyAR.ImageTrackerBehaviour Tracker;
 	public static ObjectsOnScreenKeeper PhoneKeeper, PadKeeper;
 	public static GameObject HD, FullHD, UltraHD, SmallTab, Tab;
+	public static CMSEasyARBehaviour Cms;
+	public static ContentControllerEasyAR Content;
+	public static GameObject Modal;
 
 	static partial void BuildSplashObjects (GameObject root);
 	static partial void BuildAR (GameObject root);
@@ -53,6 +56,13 @@ public static partial class Scenes
 		Handler = Add<orientationHandler>(Obj("OrientationHandler"));
 		GameObject ar = Obj("AR");
 		Tracker = Add<EasyAR.ImageTrackerBehaviour>(Obj("ImageTracker", ar));
+		Cms = Add<CMSEasyARBehaviour>(Obj("CMS", ar));
+		Cms.easyarTriggersParent = Obj("Targets", ar).transform;
+		Cms.videoPlayer = Add<UnityEngine.Video.VideoPlayer>(Obj("VideoPlayer", ar));
+		Cms.audioSource = Add<AudioSource>(Obj("AudioSource", ar));
+		// The CMS behaviour starts before the content controller, which builds targets through it.
+		Content = Add<ContentControllerEasyAR>(Obj("ContentController", ar));
+		Content.jsonURL = CmsAddress;
 
 		// One device object is active, by the screen's short side; a tablet uses the iPad UI.
 		GameObject ui = Obj("UI");
@@ -68,6 +78,15 @@ public static partial class Scenes
 		PhoneKeeper.gameObject.SetActive(!tablet);
 		PadKeeper = Add<ObjectsOnScreenKeeper>(Obj("iPadUI", ui));
 		PadKeeper.gameObject.SetActive(tablet);
+
+		Modal = Hidden("Modal", ui);
+		Cms.modal = Modal;
+		Cms.CrossHairImage = Content.crossHairTexture = Obj("CrossHair", ui);
+		Cms.upToDateMessage = Hidden("UpToDateMessage", ui);
+		Cms.notAvailable = Hidden("NotAvailable", ui);
+		Cms.modelsLoadingSprite = Hidden("ModelsLoading", ui);
+		Cms.closeButton = Hidden("CloseButton", ui);
+		Cms.closeWebview = Hidden("CloseWebView", ui);
 
 		BuildAR(ar);
 		BuildContact(ui);
@@ -101,6 +120,12 @@ public static partial class Scenes
 		GameObject device = Obj(name, parent);
 		device.SetActive(active);
 		return device;
+	}
+
+	/// <summary>A new object that starts inactive.</summary>
+	public static GameObject Hidden (string name, GameObject parent = null)
+	{
+		return Device(name, parent, false);
 	}
 
 	public static T Add<T> (GameObject go) where T : Component
