@@ -43,6 +43,7 @@ public static partial class Scenes
 	public static void BuildMain ()
 	{
 		Camera camara = Add<Camera>(Obj("Main Camera"));
+		camara.fieldOfView = 45;
 		GameObject second = Obj("Camera2");
 		cameraCopy copy = Add<cameraCopy>(second);
 		copy.camara = camara;
