@@ -7,7 +7,7 @@ using UnityEngine;
 public static partial class Scenes
 {
 	/// <summary>The scene the host loads first.</summary>
-	public const int First = 1;
+	public const int First = 0;
 
 	/// <summary>The app JSON's address that ContentControllerEasyAR reads.</summary>
 	public static string CmsAddress;
