@@ -51,9 +51,6 @@ public static partial class Scenes
 		device.padButtons = DevicePanel("Pad", device.gameObject);
 		device.phoneButtons = DevicePanel("Phone", device.gameObject);
 
-		// A screen that a found target dismisses, and the top bar it shows then.
-		orientationController topBar = ARScreen("ARTopBar", PhoneKeeper, false);
-		ARScreen("ScanHelp", PhoneKeeper, true).topBarPhone = topBar;
 	}
 
 	/// <summary>A target prefab: its behaviour and a first child, the content root, holding the content's parts.</summary>
@@ -193,22 +190,5 @@ public static partial class Scenes
 		Hidden("Panel", panel);
 		Add<webviewButton>(Obj("share", Hidden("MorePanel", panel)));
 		return panel;
-	}
-
-	/// <summary>A screen of the keeper's UI with its portrait and landscape layouts.</summary>
-	static orientationController ARScreen (string name, ObjectsOnScreenKeeper keeper, bool shown)
-	{
-		GameObject go = Obj(name, keeper.gameObject);
-		orientationController screen = Add<orientationController>(go);
-		screen.portraitObject = Hidden("Portrait", go);
-		screen.landscapeObject = Hidden("Landscape", go);
-		screen.screenKeeper = keeper;
-		screen.showIt = shown;
-		screen.HD = HD;
-		screen.FullHD = FullHD;
-		screen.UltraHD = UltraHD;
-		screen.smallTab = SmallTab;
-		screen.Tab = Tab;
-		return screen;
 	}
 }

@@ -263,13 +263,16 @@ namespace EasyAR
 			target.RaiseUnload(this, status);
 		}
 
+		[NonSerialized] byte[] seen;
+
 		/// <summary>
-		/// The camera: what it sees now, as an image file (null or "none": nothing). Targets whose
-		/// image has the same bytes are found; those that matched before and no longer do are lost.
+		/// The camera: what it sees from now on, as an image file (null or "none": nothing). Each frame's
+		/// Update finds the targets whose image has the same bytes and loses those that matched before and
+		/// no longer do.
 		/// </summary>
 		public void See(string imageFile)
 		{
-			byte[] seen = null;
+			seen = null;
 			if (!string.IsNullOrEmpty(imageFile) && imageFile != "none")
 			{
 				if (File.Exists(imageFile))
@@ -277,7 +280,10 @@ namespace EasyAR
 				else
 					Debug.Log("Camera: no such image " + imageFile);
 			}
+		}
 
+		void Update()
+		{
 			List<ImageTargetBaseBehaviour> targets = new List<ImageTargetBaseBehaviour>(loaded);
 			List<ImageTargetBaseBehaviour> found = new List<ImageTargetBaseBehaviour>();
 			List<ImageTargetBaseBehaviour> lost = new List<ImageTargetBaseBehaviour>();

@@ -354,10 +354,14 @@ public class ARTests : SceneTest
 	public void FoundTargetDismissesScreensButTheTopBar ()
 	{
 		StartWithAll();
-		Assert.True(Active("UI/iPhoneUI/ScanHelp/Portrait"));
+		Run("click UI/iPhoneUI/TopBar/Portrait/MenuButton");
+		Run("click UI/iPhoneUI/Menu/Portrait/Info");
+		Run("wait 0.2");
+		Assert.True(Active("UI/iPhoneUI/Info/Portrait"));
+		Assert.False(Active("UI/iPhoneUI/TopBar/Portrait"));
 		See("Intro");
-		Assert.False(Active("UI/iPhoneUI/ScanHelp/Portrait"));
-		Assert.True(Active("UI/iPhoneUI/ARTopBar/Portrait"));
+		Assert.False(Active("UI/iPhoneUI/Info/Portrait"));
+		Assert.True(Active("UI/iPhoneUI/TopBar/Portrait"));
 	}
 
 	[Fact]
