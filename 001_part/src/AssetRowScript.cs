@@ -166,6 +166,7 @@ public class AssetRowScript : MonoBehaviour, IComparable<AssetRowScript>, IEquat
 					// A failed file stops the loop, so the circle stays below 1 and the row is not
 					// marked downloaded.
 					if (www [i].error != null) {
+						Debug.Log ("ERROR: " + www [i].error + " for link : " + linksArray [i]);
 						break;
 					}
 
