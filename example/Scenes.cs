@@ -7,7 +7,7 @@ using UnityEngine;
 public static partial class Scenes
 {
 	/// <summary>The scene the host loads first.</summary>
-	public const int First = 1;
+	public const int First = 0;
 
 	/// <summary>The app JSON's address that ContentControllerEasyAR reads.</summary>
 	public static string CmsAddress;
@@ -43,6 +43,7 @@ public static partial class Scenes
 	public static void BuildMain ()
 	{
 		Camera camara = Add<Camera>(Obj("Main Camera"));
+		camara.fieldOfView = 45;
 		GameObject second = Obj("Camera2");
 		cameraCopy copy = Add<cameraCopy>(second);
 		copy.camara = camara;
