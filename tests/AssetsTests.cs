@@ -31,17 +31,18 @@ public class AssetsTests : SceneTest
 	}
 
 	/// <summary>
-	/// An asset whose first file is its trigger and the others its info images; each file is written to
-	/// the CMS folder but those named "missing...".
+	/// An asset whose first file is its trigger, an .mp4 its video, and the others its info images; each
+	/// file is written to the CMS folder but those named "missing".
 	/// </summary>
 	string Asset (string tag, string name, int mode, params string[] files)
 	{
 		foreach (string file in files.Where(f => !f.StartsWith("missing")))
 			File.WriteAllText(Path.Combine(cms, file), "bytes of " + file);
 		Func<string, string> link = f => "\"file://" + Path.Combine(cms, f) + "\"";
-		string info = string.Join(", ", files.Skip(1).Select(f => "{ \"link\": \"https://example.org\", \"label\": \"Buy\", \"image\": " + link(f) + " }"));
+		string video = files.Skip(1).FirstOrDefault(f => f.EndsWith(".mp4"));
+		string info = string.Join(", ", files.Skip(1).Where(f => f != video).Select(f => "{ \"link\": \"https://example.org\", \"label\": \"Buy\", \"image\": " + link(f) + " }"));
 		return "{ \"name\": \"" + name + "\", \"tag\": \"" + tag + "\", \"active\": 1, \"mode\": " + mode
-			+ ", \"triggers\": [ " + link(files[0]) + " ], \"video\": \"null\", \"audio\": \"\", \"model\": \"null\", \"info\": [ " + info
+			+ ", \"triggers\": [ " + link(files[0]) + " ], \"video\": " + (video == null ? "\"null\"" : link(video)) + ", \"audio\": \"\", \"model\": \"null\", \"info\": [ " + info
 			+ " ], \"location\": [0, 0, 0], \"rotation\": [0, 0, 0], \"scale\": [1, 1, 1] }";
 	}
 
@@ -208,6 +209,32 @@ public class AssetsTests : SceneTest
 		Open();
 		Assert.Equal(new[] { "island", "tv" }, Rows());
 		Assert.Equal(2, Get<AssetRowScript>(All).allOtherAssets.Count);
+		Assert.Empty(Errors);
+	}
+
+	[Fact]
+	public void CheckingAssetsAfterADownloadBuildsTheTagsTargetsWhichPlayInTheCamera ()
+	{
+		App(Asset("intro", "Intro", 1, "intro.png", "intro.mp4"), Asset("green", "Green", 6, "green.png", "green.mp4"));
+		Open();
+		Transform targets = Scenes.Cms.easyarTriggersParent;
+		Run("click UI/CheckAssetsButton");
+		Assert.Equal(0, targets.childCount);
+
+		Run("click " + Grid + "green/ToggleButton");
+		Run("wait 0.5");
+		Run("click " + Panel + "/CloseButton");
+		Run("click UI/CheckAssetsButton");
+		Assert.Equal(1, targets.childCount);
+		Assert.Equal("GreenVideo(Clone)", targets.GetChild(0).name);
+
+		Run("camera " + Path.Combine(DataFolder, "green.png"));
+		Run("wait 0.2");
+		Assert.True(Scenes.Cms.videoPlayer.isPlaying);
+		Assert.Equal("file://" + DataFolder + "/green.mp4", Scenes.Cms.videoPlayer.url);
+		Run("camera " + Path.Combine(cms, "intro.png"));
+		Run("wait 0.2");
+		Assert.False(Scenes.Cms.videoPlayer.isPlaying);
 		Assert.Empty(Errors);
 	}
 }
