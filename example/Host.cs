@@ -44,6 +44,7 @@ public static class Host
 			case "dump": Dump(rest, output); break;
 			default: output.WriteLine("unknown command: " + words[0]); break;
 		}
+		EngineHost.SettleDownloads();
 		EngineHost.Frame(FrameTime);
 	}
 

@@ -189,10 +189,10 @@ public class AssetsTests : SceneTest
 		AssetRowScript row = Row("island");
 		Run("send " + Grid + "island selectAsset");
 		Assert.True(row.selected);
-		Assert.Equal("SelectedAsset", row.sprite.name);
+		Assert.Equal("SelectedAsset", row.sprite.spriteName);
 		Run("send " + Grid + "island selectAsset");
 		Assert.False(row.selected);
-		Assert.Equal("UnselectedAsset", row.sprite.name);
+		Assert.Equal("UnselectedAsset", row.sprite.spriteName);
 	}
 
 	[Fact]
@@ -235,6 +235,16 @@ public class AssetsTests : SceneTest
 		Run("camera " + Path.Combine(cms, "intro.png"));
 		Run("wait 0.2");
 		Assert.False(Scenes.Cms.videoPlayer.isPlaying);
+
+		// Checking again after the first asset's download builds each downloaded asset once.
+		Run("click UI/AssetsButton");
+		Run("wait 0.1");
+		Run("click " + Grid + "intro/ToggleButton");
+		Run("wait 0.5");
+		Run("click UI/CheckAssetsButton");
+		Assert.Equal(2, targets.childCount);
+		Assert.Equal("FullScreenVideo(Clone)", targets.GetChild(0).name);
+		Assert.Equal("GreenVideo(Clone)", targets.GetChild(1).name);
 		Assert.Empty(Errors);
 	}
 }

@@ -113,10 +113,10 @@ public class AssetRowScript : MonoBehaviour, IComparable<AssetRowScript>, IEquat
 	{
 		if (this.selected) {
 			this.selected = false;
-			this.sprite.name = "UnselectedAsset";
+			this.sprite.spriteName = "UnselectedAsset";
 		} else {
 			this.selected = true;
-			this.sprite.name = "SelectedAsset";
+			this.sprite.spriteName = "SelectedAsset";
 		}
 	}
 

@@ -114,9 +114,13 @@ public class ContentControllerEasyAR : MonoBehaviour
 		Refresh ();
 	}
 
+	/// <summary>
+	/// Builds the targets of the downloaded assets. The built ones go first, since
+	/// createEasyarPrefabs builds only the assets past its targets' count.
+	/// </summary>
 	public void goSetTrackingConfigurationFile ()
 	{
-		CMSEasyARBehaviour.Instance.createEasyarPrefabs ();
+		Refresh ();
 	}
 
 	/// <summary>
@@ -128,6 +132,6 @@ public class ContentControllerEasyAR : MonoBehaviour
 		while (parent.childCount > 0) {
 			DestroyImmediate (parent.GetChild (0).gameObject);
 		}
-		goSetTrackingConfigurationFile ();
+		CMSEasyARBehaviour.Instance.createEasyarPrefabs ();
 	}
 }
