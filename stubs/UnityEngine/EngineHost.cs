@@ -393,7 +393,7 @@ namespace UnityEngine
 			for (Type t = from.GetType (); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType) {
 				bool engineType = t.Assembly == typeof(EngineHost).Assembly;
 				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (typeof(Delegate).IsAssignableFrom (f.FieldType) || (f.Attributes & FieldAttributes.NotSerialized) != 0)
+					if (typeof(Delegate).IsAssignableFrom (f.FieldType) || f.IsDefined (typeof(NonSerializedAttribute)))
 						continue;
 					if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField> () == null)
 						continue;
