@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -121,6 +122,12 @@ public static partial class Scenes
 		GameObject device = Obj(name, parent);
 		device.SetActive(active);
 		return device;
+	}
+
+	/// <summary>Sets a field by name, public or serialized private, as the editor's scene does.</summary>
+	public static void SetField (object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 	}
 
 	/// <summary>A new object that starts inactive.</summary>

@@ -163,11 +163,6 @@ public static partial class Scenes
 		return controller;
 	}
 
-	static void SetField (object target, string field, object value)
-	{
-		target.GetType().GetField(field).SetValue(target, value);
-	}
-
 	/// <summary>An info button: a sprite anchored in the bar that opens its link, with an icon, a texture and a label.</summary>
 	static UISprite InfoButton (string name, GameObject group)
 	{

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -10,12 +9,6 @@ public static partial class Scenes
 {
 	static partial void BuildAssets (GameObject ui)
 	{
-		// The editor sets [SerializeField] private fields; here they are set by name.
-		void Set (object target, string field, object value)
-		{
-			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-		}
-
 		UISprite Sprite (string name, GameObject parent, string spriteName)
 		{
 			UISprite sprite = Add<UISprite>(Obj(name, parent));
@@ -39,10 +32,10 @@ public static partial class Scenes
 			UISprite flashing = Sprite("FlashingSprite", go, "Downloaded");
 			flashing.alpha = 0;
 			row.flashingSprite = Add<TweenSpriteColor>(flashing.gameObject);
-			Set(row.flashingSprite, "sprite", flashing);
-			Set(row.flashingSprite, "tweenAlphaTo", 255f);
-			Set(row.flashingSprite, "byhowMuchAlpha", 25.5f);
-			Set(row.flashingSprite, "playTimes", 3);
+			SetField(row.flashingSprite, "sprite", flashing);
+			SetField(row.flashingSprite, "tweenAlphaTo", 255f);
+			SetField(row.flashingSprite, "byhowMuchAlpha", 25.5f);
+			SetField(row.flashingSprite, "playTimes", 3);
 			row.modal = Hidden("Modal", go);
 			row.assetName = Add<UILabel>(Obj("Name", go));
 			GameObject toggle = Obj("ToggleButton", go);
@@ -79,6 +72,6 @@ public static partial class Scenes
 
 		GameObject open = Obj("AssetsButton", ui);
 		Add<BoxCollider>(open);
-		Set(Add<CloseScreen>(open), "toShowObject", screen);
+		SetField(Add<CloseScreen>(open), "toShowObject", screen);
 	}
 }

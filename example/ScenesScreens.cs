@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -188,8 +187,8 @@ public static partial class Scenes
 	static void CloseScreenButton (string name, GameObject parent, GameObject hide, GameObject show)
 	{
 		CloseScreen close = ScreenButton<CloseScreen>(name, parent);
-		typeof(CloseScreen).GetField("toHideObject", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(close, hide);
-		typeof(CloseScreen).GetField("toShowObject", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(close, show);
+		SetField(close, "toHideObject", hide);
+		SetField(close, "toShowObject", show);
 	}
 
 	static GameObject[] PanelSides (orientationController screen)

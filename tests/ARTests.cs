@@ -383,10 +383,7 @@ public class ARTests : SceneTest
 		foreach (ScreenOrientation orientation in new[] { ScreenOrientation.Portrait, ScreenOrientation.LandscapeLeft })
 		{
 			bool portrait = orientation == ScreenOrientation.Portrait;
-			Screen.orientation = orientation;
-			Screen.width = portrait ? 1536 : 2048;
-			Screen.height = portrait ? 2048 : 1536;
-			EngineHost.LoadScene(1);
+			Reload(portrait ? 1536 : 2048, portrait ? 2048 : 1536, orientation);
 			Assert.True(Active("UI/DeviceButtons/Pad"));
 			Assert.False(Active("UI/DeviceButtons/Phone"));
 		}

@@ -21,11 +21,26 @@ public abstract class SceneTest : IDisposable
 	protected SceneTest (string address = "http://127.0.0.1:1/app.json", int scene = 1)
 	{
 		EngineHost.Reset();
-		// The handler's static events outlive a scene; each test's scene subscribes anew.
-		foreach (string name in new[] { "OnLandscape", "OnPortrait" })
-			typeof(orientationHandler).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		ClearHandlerEvents();
 		Application.logMessageReceived += OnLog;
 		Host.Start(address, DataFolder, scene);
+	}
+
+	// The handler's static events outlive a scene; each scene subscribes anew.
+	static void ClearHandlerEvents ()
+	{
+		foreach (string name in new[] { "OnLandscape", "OnPortrait" })
+			typeof(orientationHandler).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+	}
+
+	/// <summary>Scene 1 built again on a screen of that size and orientation.</summary>
+	protected static void Reload (int width, int height, ScreenOrientation orientation)
+	{
+		Screen.width = width;
+		Screen.height = height;
+		Screen.orientation = orientation;
+		ClearHandlerEvents();
+		EngineHost.LoadScene(1);
 	}
 
 	void OnLog (string condition, string stackTrace, LogType type)

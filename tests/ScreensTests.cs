@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -36,12 +35,7 @@ public class ScreensTests : SceneTest
 	/// <summary>Scene 1 built again on a portrait 1536 x 2048 tablet (the Tab device, the iPad UI).</summary>
 	void Tablet ()
 	{
-		Screen.orientation = ScreenOrientation.Portrait;
-		Screen.width = 1536;
-		Screen.height = 2048;
-		foreach (string name in new[] { "OnLandscape", "OnPortrait" })
-			typeof(orientationHandler).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		EngineHost.LoadScene(1);
+		Reload(1536, 2048, ScreenOrientation.Portrait);
 		Run("wait 0.1");
 	}
 
