@@ -13,12 +13,12 @@ public static class Host
 {
 	public const float FrameTime = 1f / 30f;
 
-	/// <summary>Sets the device up, registers the scenes and loads the first one.</summary>
-	public static void Start (string address, string dataFolder, int scene)
+	/// <summary>Sets the device up (its screen in portrait, a 1080 x 1920 phone by default), registers the scenes and loads the first one.</summary>
+	public static void Start (string address, string dataFolder, int scene, int width = 1080, int height = 1920)
 	{
 		Application.persistentDataPath = dataFolder;
-		Screen.width = 1080;
-		Screen.height = 1920;
+		Screen.width = width;
+		Screen.height = height;
 		Screen.orientation = ScreenOrientation.Portrait;
 		Scenes.Register(address);
 		EngineHost.LoadScene(scene);
@@ -38,6 +38,7 @@ public static class Host
 			case "click": Click(rest, output); break;
 			case "send": Send(words, output); break;
 			case "type": Type(words, output); break;
+			case "drag": Drag(words, output); break;
 			case "turn": Turn(rest, output); break;
 			case "camera": See(rest, output); break;
 			case "wait": Wait(rest, output); break;
@@ -79,7 +80,7 @@ public static class Host
 		float number;
 		if (arg == "true" || arg == "false")
 			go.SendMessage(words[1 + n], arg == "true");
-		else if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+		else if (Number(arg, out number))
 			go.SendMessage(words[1 + n], number);
 		else
 			go.SendMessage(words[1 + n], arg);
@@ -99,6 +100,32 @@ public static class Host
 		}
 		input.value = Join(words, 1 + n, words.Length - 1 - n);
 		input.isSelected = true;
+	}
+
+	static void Drag (string[] words, TextWriter output)
+	{
+		float x, y;
+		if (words.Length < 4 || !Number(words[words.Length - 2], out x) || !Number(words[words.Length - 1], out y))
+		{
+			output.WriteLine("drag PATH X Y");
+			return;
+		}
+		string path = Join(words, 1, words.Length - 3);
+		GameObject go = Find(path, output);
+		if (go == null)
+			return;
+		UIScrollView view = go.GetComponent<UIScrollView>();
+		if (view == null)
+			output.WriteLine("no UIScrollView: " + path);
+		else if (!go.activeInHierarchy)
+			output.WriteLine("not active: " + path);
+		else
+			view.MoveRelative(new Vector3(x, y, 0));
+	}
+
+	static bool Number (string word, out float number)
+	{
+		return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
 	}
 
 	static void Turn (string to, TextWriter output)
@@ -133,7 +160,7 @@ public static class Host
 	static void Wait (string seconds, TextWriter output)
 	{
 		float time;
-		if (!float.TryParse(seconds, NumberStyles.Float, CultureInfo.InvariantCulture, out time))
+		if (!Number(seconds, out time))
 		{
 			output.WriteLine("wait SECONDS");
 			return;
@@ -156,7 +183,9 @@ public static class Host
 	static void Dump (Transform t, int depth, TextWriter output)
 	{
 		string indent = new string(' ', 2 * depth);
-		output.WriteLine(indent + t.gameObject.name + (t.gameObject.activeSelf ? "" : " (inactive)") + " " + Format(t.localPosition));
+		output.WriteLine(indent + t.gameObject.name + (t.gameObject.activeSelf ? "" : " (inactive)") + " " + Format(t.localPosition)
+			+ (t.localEulerAngles == Vector3.zero ? "" : " rotation " + Format(t.localEulerAngles))
+			+ (t.localScale == Vector3.one ? "" : " scale " + Format(t.localScale)));
 		foreach (Component c in t.gameObject.GetComponents<Component>())
 		{
 			if (c is Transform)

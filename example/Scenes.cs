@@ -88,7 +88,9 @@ public static partial class Scenes
 		Cms.notAvailable = Hidden("NotAvailable", ui);
 		Cms.modelsLoadingSprite = Hidden("ModelsLoading", ui);
 		Cms.closeButton = Hidden("CloseButton", ui);
+		Add<UIButton>(Cms.closeButton).onClick.Add(new EventDelegate(Cms, "CloseTarget"));
 		Cms.closeWebview = Hidden("CloseWebView", ui);
+		Add<UIButton>(Cms.closeWebview).onClick.Add(new EventDelegate(Cms, "CloseWebView"));
 
 		BuildAR(ar);
 		BuildContact(ui);

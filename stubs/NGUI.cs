@@ -1,8 +1,10 @@
 // Stand-in for NGUI, the UI library that draws the app's menus and screens: widgets that hold the
 // state the app's scripts read and write (sizes, colours, sprite names, texts, inputs) and draw
 // nothing. A stand-in written from the app's callers, not the library's code. Clicks reach the
-// scripts as the Unity message OnClick, sent by the host.
+// scripts as the Unity message OnClick, sent by the host; a UIButton passes it on to the methods
+// that the scene names in its onClick.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>A drawn rectangle: size in pixels, colour, and an optional fixed aspect ratio.</summary>
@@ -126,6 +128,32 @@ public class UIInput : MonoBehaviour
 /// <summary>A clickable button; the scripts only switch it on and off through enabled.</summary>
 public class UIButton : MonoBehaviour
 {
+	/// <summary>What a click calls, in order.</summary>
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	void OnClick()
+	{
+		foreach (EventDelegate d in onClick)
+			d.Execute();
+	}
+}
+
+/// <summary>A method that the scene names on a target, called when its widget's event fires.</summary>
+public class EventDelegate
+{
+	readonly MonoBehaviour target;
+	readonly string methodName;
+
+	public EventDelegate(MonoBehaviour target, string methodName)
+	{
+		this.target = target;
+		this.methodName = methodName;
+	}
+
+	public void Execute()
+	{
+		EngineHost.Call(target, methodName, false, null);
+	}
 }
 
 /// <summary>Keeps its object at a side of the screen, shifted by pixelOffset.</summary>

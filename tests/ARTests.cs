@@ -240,7 +240,7 @@ public class ARTests : SceneTest
 		Assert.True(Active(model + "/root/Body"));
 		Assert.True(Active("UI/CloseButton"));
 		Assert.True(Scenes.Cms.audioSource.isPlaying);
-		Run("send AR/CMS CloseTarget");
+		Run("click UI/CloseButton");
 		Assert.False(Active(model));
 		Assert.False(Active("UI/CloseButton"));
 		Assert.False(Scenes.Cms.audioSource.isPlaying);
@@ -332,7 +332,7 @@ public class ARTests : SceneTest
 		Run("click " + PhoneBar + "fourButtons/midLeftButton4");
 		Assert.Equal("https://example.org/Learn", Object.FindObjectOfType<UniWebView>().Url);
 		Assert.True(Active("UI/CloseWebView"));
-		Run("send AR/CMS CloseWebView");
+		Run("click UI/CloseWebView");
 		Assert.Null(Object.FindObjectOfType<UniWebView>());
 		Assert.False(Active("UI/CloseWebView"));
 	}

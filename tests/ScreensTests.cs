@@ -242,11 +242,11 @@ public class ScreensTests : SceneTest
 		Run(Menu);
 		Run("click UI/iPhoneUI/Menu/Portrait/Terms");
 		TermsStateKeeper terms = Get<TermsStateKeeper>(P + "Terms");
-		terms.portraitView.MoveRelative(new Vector3(0, 400, 0));
+		Run("drag " + P + "Terms/Portrait/ScrollView 0 400");
 		Run("wait 0.1");
 		Assert.Equal(225, Y(terms.landscapeView));
 		Run("turn landscape");
-		terms.landscapeView.MoveRelative(new Vector3(0, 225, 0));
+		Run("drag " + P + "Terms/Landscape/ScrollView 0 225");
 		Run("wait 0.1");
 		Assert.Equal(800, Y(terms.portraitView));
 
@@ -254,7 +254,7 @@ public class ScreensTests : SceneTest
 		Run("click UI/iPadUI/TopBar/Portrait/MenuButton");
 		Run("click UI/iPadUI/Menu/Portrait/Terms");
 		terms = Get<TermsStateKeeper>("UI/iPadUI/Terms");
-		terms.portraitView.MoveRelative(new Vector3(0, 400, 0));
+		Run("drag UI/iPadUI/Terms/Portrait/ScrollView 0 400");
 		Run("wait 0.1");
 		Assert.Equal(400, Y(terms.landscapeView));
 		Assert.Empty(Errors);

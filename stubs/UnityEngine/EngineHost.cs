@@ -252,9 +252,14 @@ namespace UnityEngine
 		{
 			MethodInfo m = hasArg ? FindMethod (c.GetType (), name, 1) : null;
 			object[] args = null;
-			if (m != null)
-				args = new[] { Convert (arg, m.GetParameters () [0].ParameterType) };
-			else
+			if (m != null) {
+				try {
+					args = new[] { Convert (arg, m.GetParameters () [0].ParameterType) };
+				} catch (SystemException e) {
+					Debug.LogError ("SendMessage " + name + " cannot take " + arg + ": " + e.Message);
+					return true;
+				}
+			} else
 				m = FindMethod (c.GetType (), name, 0);
 			if (m == null)
 				return false;
