@@ -125,7 +125,7 @@ public class UIInput : MonoBehaviour
 	}
 }
 
-/// <summary>A clickable button; the scripts only switch it on and off through enabled.</summary>
+/// <summary>A clickable button: the scripts switch it on and off through enabled, and a click calls its onClick.</summary>
 public class UIButton : MonoBehaviour
 {
 	/// <summary>What a click calls, in order.</summary>
