@@ -172,6 +172,24 @@ public class ARTests : SceneTest
 	}
 
 	[Fact]
+	public void BuildingAgainAddsOnlyTheAssetsNotYetBuilt ()
+	{
+		Publish(Asset("Green", 6, "Green.mp4", active: 0), Asset("Intro", 1, "Intro.mp4"),
+			Asset("Poster", 2, "Poster.mp4", triggers: new[] { "Poster.png", "Extra.png" }));
+		DownloadAll();
+		File.Delete(DataFolder + "/Poster.png");
+		File.Delete(DataFolder + "/Extra.png");
+		Run("wait 0.1");
+		Assert.Equal(new[] { "FullScreenVideo(Clone)" }, Targets());
+
+		DownloadAll();
+		Run("send AR/CMS createEasyarPrefabs");
+		Run("send AR/CMS createEasyarPrefabs");
+		Assert.Equal(new[] { "FullScreenVideo(Clone)", "PlaneVideo(Clone)", "PlaneVideo(Clone)" }, Targets());
+		Assert.Equal(3, Scenes.Tracker.LoadedTargetBehaviours.Count);
+	}
+
+	[Fact]
 	public void RefreshBuildsTheTargetsFromTheDataFolderAsItIsNow ()
 	{
 		StartWithAll();
@@ -234,7 +252,10 @@ public class ARTests : SceneTest
 	[Fact]
 	public void ModelTargetShowsClosesAndHidesItsModel ()
 	{
-		StartWithAll();
+		// A second model target, built after the one seen.
+		Publish(All().Append(Asset("Extra", 4, model: "Model.bundle")).ToArray());
+		DownloadAll();
+		Run("wait 0.1");
 		See("Model");
 		const string model = "AR/Targets/Model(Clone)/Content/Model(Clone)";
 		Assert.True(Active(model + "/root/Body"));
@@ -301,6 +322,38 @@ public class ARTests : SceneTest
 	}
 
 	[Fact]
+	public void IslandShowStopsWhereverItIsAndAQuickFindAgainStillShowsIt ()
+	{
+		StartWithAll();
+		// The target holds a child after its content root, and is found, lost and found again while
+		// the model loads.
+		Scenes.Obj("Frame", EngineHost.Find("AR/Targets/Island(Clone)"));
+		Run("camera " + DataFolder + "/Island.png");
+		Run("camera none");
+		See("Island");
+		Assert.True(Active(Island + "Island(Clone)"));
+		Assert.False(Active("UI/NotAvailable"));
+
+		// Stopped while it waits for its texts, the show starts none of its later steps.
+		const string pool = "/root/Island2/Group001/poolWaterLevel";
+		Run("wait 5");
+		Run("send " + Island + "IslandShow(Clone) callStopSequence");
+		Run("wait 20");
+		Assert.Equal(0, EngineHost.Find(Island + "Island(Clone)" + pool).transform.localPosition.y);
+		Assert.DoesNotContain(Enumerable.Range(1, 4), i => Get<ParticleSystem>(Island + "IslandShow(Clone)/Particles/Burst" + i).isPlaying);
+		Assert.Equal(0, Get<UITexture>(Island + "IslandShow(Clone)/Captions/Caption1").alpha);
+
+		// Stopped while the pool fills, the water stays at the start.
+		See(null);
+		See("Island");
+		Run("wait 20.2");
+		Run("send " + Island + "IslandShow(Clone) callStopSequence");
+		Run("wait 1");
+		Assert.Equal(0, EngineHost.Find(Island + "Island(Clone)(Clone)" + pool).transform.localPosition.y);
+		Assert.Empty(Errors);
+	}
+
+	[Fact]
 	public void IconBarSizesItsButtonsFromTheBarAndTheIcons ()
 	{
 		StartWithAll();
@@ -312,6 +365,9 @@ public class ARTests : SceneTest
 		Assert.Equal(new[] { 270, 90 }, new[] { icon.width, icon.height });
 		UITexture buy = Get<UITexture>(PhoneBar + "fourButtons/leftButton4/container/texture");
 		Assert.Equal(new[] { 201, 201 }, new[] { buy.width, buy.height });
+		// Learn (96 x 48) is smaller than its button but of a wider shape, so it takes the button's width.
+		UITexture learn = Get<UITexture>(PhoneBar + "fourButtons/midLeftButton4/container/texture");
+		Assert.Equal(new[] { 270, 135 }, new[] { learn.width, learn.height });
 		Assert.False(Active(PhoneBar + "fourButtons/rightButton4/container/texture"));
 		Assert.Equal("More", Get<UILabel>(PhoneBar + "fourButtons/rightButton4/container/label").text);
 
@@ -351,6 +407,24 @@ public class ARTests : SceneTest
 	}
 
 	[Fact]
+	public void BarsWithoutBothContainersTakeTheScreensSizeHoweverTheAppStarts ()
+	{
+		Reload(1920, 1080, ScreenOrientation.LandscapeLeft);
+		Run("wait 0.1");
+		UISprite bar = Get<UISprite>(PhoneBar + "BottomBarBG");
+		Assert.Equal(new[] { 1920, 143 }, new[] { bar.width, bar.height });
+		Run("turn portrait");
+		Assert.Equal(new[] { 1080, 201 }, new[] { bar.width, bar.height });
+
+		// One container only: the bars are sized as with none.
+		Reload(1080, 1920, ScreenOrientation.Portrait);
+		Get<InfoLinksController>("UI/iPhoneUI/LinksBar").containerLandscape = Scenes.Add<UISprite>(Scenes.Obj("Container"));
+		Run("wait 0.1");
+		Assert.Equal(1080, Get<UISprite>("UI/iPhoneUI/LinksBar/BottomBarBG").width);
+		Assert.Empty(Errors);
+	}
+
+	[Fact]
 	public void FoundTargetDismissesScreensButTheTopBar ()
 	{
 		StartWithAll();
@@ -359,6 +433,9 @@ public class ARTests : SceneTest
 		Run("wait 0.2");
 		Assert.True(Active("UI/iPhoneUI/Info/Portrait"));
 		Assert.False(Active("UI/iPhoneUI/TopBar/Portrait"));
+		// The screen's handler is on each target once, however many frames the screen was shown.
+		System.Delegate found = (System.Delegate)typeof(ImageTargetBaseBehaviour).GetField("TargetFound", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Scenes.Tracker.LoadedTargetBehaviours[0]);
+		Assert.Single(found.GetInvocationList(), d => d.Target == Get<orientationController>("UI/iPhoneUI/Info"));
 		See("Intro");
 		Assert.False(Active("UI/iPhoneUI/Info/Portrait"));
 		Assert.True(Active("UI/iPhoneUI/TopBar/Portrait"));

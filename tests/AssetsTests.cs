@@ -182,6 +182,31 @@ public class AssetsTests : SceneTest
 	}
 
 	[Fact]
+	public void ARowThatFailsUnderTheAllContentRowLetsItGoOnAndCanBeTriedAgain ()
+	{
+		// Twelve files, whose slices of the circle add up to just short of 1.
+		string[] twelve = Enumerable.Range(1, 12).Select(i => "good" + i + ".png").ToArray();
+		App(Asset("bad", "Bad", 1, "bad.png", "missing.png"), Asset("good", "Good", 1, twelve));
+		Open();
+		Run("click " + Grid + "bad/ToggleButton");
+		Run("click " + All + "/ToggleButton");
+		Run("wait 2");
+
+		AssetRowScript bad = Row("bad");
+		Assert.False(bad.downloaded);
+		Assert.False(bad.downloading);
+		Assert.True(Row("good").downloaded);
+		Assert.True(twelve.All(Downloaded));
+
+		File.WriteAllText(Path.Combine(cms, "missing.png"), "bytes of missing.png");
+		Run("click " + Grid + "bad/ToggleButton");
+		Run("wait 0.5");
+		Assert.True(bad.downloaded);
+		Assert.True(Downloaded("missing.png"));
+		Assert.Empty(Errors);
+	}
+
+	[Fact]
 	public void SelectAssetTogglesTheRowsSprite ()
 	{
 		App(Asset("island", "Island", 5, "island.png"));

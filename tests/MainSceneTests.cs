@@ -34,5 +34,12 @@ public class MainSceneTests : SceneTest
 		UIInput contact = Get<UIInput>("UI/Contact/ContactPortait");
 		Assert.Equal("ada@example.org", contact.value);
 		Assert.True(contact.isSelected);
+
+		// A turn to the other side of the landscape layout keeps what was typed in it.
+		Run("turn landscape");
+		Run("type UI/Contact/NameLS Ada King");
+		Screen.orientation = ScreenOrientation.LandscapeRight;
+		Run("wait 0.1");
+		Assert.Equal("Ada King", name.value);
 	}
 }

@@ -141,7 +141,7 @@ public class AssetRowScript : MonoBehaviour, IComparable<AssetRowScript>, IEquat
 				previousFillAmount = 0;
 				float tempAllContentFillAmount = 0;
 
-				for (int i = 0; i < links.Count; i++) {
+				for (int i = 0; i < links.Count && downloading; i++) {
 					www[i] = new WWW (linksArray [i]);
 					
 					while (!www[i].isDone && www[i].error == null) { 
@@ -163,10 +163,12 @@ public class AssetRowScript : MonoBehaviour, IComparable<AssetRowScript>, IEquat
 						yield return null;
 					}
 
-					// A failed file stops the loop, so the circle stays below 1 and the row is not
-					// marked downloaded.
+					// A failed file stops the loop and the row's download, so the row is not marked
+					// downloaded and can be tried again.
 					if (www [i].error != null) {
 						Debug.Log ("ERROR: " + www [i].error + " for link : " + linksArray [i]);
+						downloading = false;
+						www [i].Dispose ();
 						break;
 					}
 
@@ -192,6 +194,7 @@ public class AssetRowScript : MonoBehaviour, IComparable<AssetRowScript>, IEquat
 					// previousFillAmount becomes the base for the next file; after the last file
 					// it reaches 1.
 					previousFillAmount = loadingCircle.fillAmount;
+					www [i].Dispose ();
 				}
 			} else {
 				// With no links the circle is animated to 1 in steps of 0.01 per frame, so a tag
@@ -209,9 +212,9 @@ public class AssetRowScript : MonoBehaviour, IComparable<AssetRowScript>, IEquat
 					LoadAllContentAssetRow.previousFillAmount = LoadAllContentAssetRow.loadingCircle.fillAmount;
 				}
 			}
-			// Exact comparison with 1; float rounding across many slices can leave this just
-			// short, and then the row is never marked downloaded.
-			if (loadingCircle.fillAmount == 1) {
+			// Still downloading here means that every file was saved, even where float rounding
+			// across many slices leaves the circle just short of 1.
+			if (downloading) {
 				PushNotificationsUtilities.Instance.AssignUserToGroup (tag + " downloaded", "downloaded");
 				downloaded = true;
 				flashingSprite.begin ();
@@ -228,7 +231,7 @@ public class AssetRowScript : MonoBehaviour, IComparable<AssetRowScript>, IEquat
 						
 						this.loadingCircle.fillAmount = asset.loadingCircle.fillAmount / allOtherAssets.Count + previousFillAmount;
 						asset.added = true;
-						while (!asset.downloaded) {
+						while (asset.downloading && !asset.downloaded) {
 							yield return null;
 						}
 					} else if (!asset.added) {
@@ -278,7 +281,9 @@ public class AssetRowScript : MonoBehaviour, IComparable<AssetRowScript>, IEquat
 				// links ending in the same name overwrite each other.
 				File.WriteAllBytes (Application.persistentDataPath + "/" + fileName, wwwObject.bytes);
 			} catch (Exception ex) {
-				Debug.Log (string.Empty);
+				// A file that cannot be saved ends the row's download, as a failed link does.
+				Debug.Log ("ERROR: " + ex.Message + " for file : " + fileName);
+				downloading = false;
 			}
 			// Be sure to clear the memory of the WWW object when we're done...
 			wwwObject = null;

@@ -194,17 +194,21 @@ public class CMSEasyARBehaviour : MonoBehaviour
 		Debug.Log ("in createEasyarPrefabs");
 		this.BigJson = JSON.Parse (this.json);
 		this.nodesNo = JsonFieldsRetriever.Instance.getAssetsCount (APP_JSON_INDEX);
-		contentPrefabsCreated = new List<bool> ();
-		// Child count stands for prefabs already built, so only assets past that index are
-		// created. Assets with several triggers add several children, which shifts this count.
-		if (easyarTriggersParent.transform.childCount < nodesNo) {
-			// I used childcount here because when this object instantiated easyarPrefabsList will always be empty, so by checking childcount we
-			// can check how much prefabs we have actually made
-			for (int i = easyarTriggersParent.transform.childCount; i < nodesNo; i++) {
-				// j is the asset's trigger count, read once; k walks each trigger.
-				for (int j = JsonFieldsRetriever.Instance.getAssetTriggersCount (APP_JSON_INDEX, i), k = 0; k < j; k++) { // MAKING TRIGGER
-					this.createTrigger (i, k);
-				}
+		// contentPrefabsCreated marks each asset whose targets are built, so that only the others are
+		// built, whatever number of triggers each has; with no targets left, every asset is built anew.
+		if (easyarTriggersParent.transform.childCount == 0) {
+			contentPrefabsCreated = new List<bool> ();
+		}
+		while (contentPrefabsCreated.Count < nodesNo) {
+			contentPrefabsCreated.Add (false);
+		}
+		for (int i = 0; i < nodesNo; i++) {
+			if (contentPrefabsCreated [i]) {
+				continue;
+			}
+			// j is the asset's trigger count, read once; k walks each trigger.
+			for (int j = JsonFieldsRetriever.Instance.getAssetTriggersCount (APP_JSON_INDEX, i), k = 0; k < j; k++) { // MAKING TRIGGER
+				contentPrefabsCreated [i] |= this.createTrigger (i, k);
 			}
 		}
 		// json is replaced by the controller's data after building, so the next call parses that.
@@ -461,10 +465,11 @@ public class CMSEasyARBehaviour : MonoBehaviour
 	/// </summary>
 	public void CloseTarget ()
 	{ 
-		// Only the model created most recently is tracked in this field, so only that one is
-		// closed.
-		if (modelObject) {
-			modelObject.CloseModel ();
+		// Every model target is closed, as any of them may be the one on show.
+		for (int i = 0; i < easyarTriggersParent.childCount; i++) {
+			if (easyarTriggersParent.GetChild (i).GetComponent<DownloadedModelControllerEasyAR> ()) {
+				easyarTriggersParent.GetChild (i).GetComponent<DownloadedModelControllerEasyAR> ().CloseModel ();
+			}
 		}
 		closeButton.SetActive (false);
 	}

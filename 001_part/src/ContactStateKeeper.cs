@@ -3,8 +3,8 @@ using UnityEngine;
 public class ContactStateKeeper : MonoBehaviour
 {
     /// <summary>
-    /// Last orientation seen; Update copies field state only when Screen.orientation differs from
-    /// it, so copying happens once per turn.
+    /// Orientation at the last copy; Update copies field state only when Screen.orientation is of
+    /// the other layout, portrait or landscape, so copying happens once per turn.
     /// </summary>
     ScreenOrientation orientation;
 
@@ -38,10 +38,12 @@ public class ContactStateKeeper : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
-        if (Screen.orientation != orientation)
+        // Only a turn between portrait and landscape copies the fields; a turn to the other side
+        // of the same layout keeps what was typed in it.
+        if (isLandscape(Screen.orientation) != isLandscape(orientation))
         {
-            // Only LandscapeLeft and LandscapeRight count as landscape; every other value,
-            // including turning between the two landscape sides, takes the portrait branch.
+            // Only LandscapeLeft and LandscapeRight count as landscape; every other value takes the
+            // portrait branch.
             if (Screen.orientation == ScreenOrientation.LandscapeLeft || Screen.orientation == ScreenOrientation.LandscapeRight)
             {
                 Debug.Log("welcome lanscape");
@@ -92,5 +94,10 @@ public class ContactStateKeeper : MonoBehaviour
             }
         }
        
+    }
+
+    static bool isLandscape(ScreenOrientation value)
+    {
+        return value == ScreenOrientation.LandscapeLeft || value == ScreenOrientation.LandscapeRight;
     }
 }

@@ -115,8 +115,8 @@ public class ContentControllerEasyAR : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Builds the targets of the downloaded assets. The built ones go first, since
-	/// createEasyarPrefabs builds only the assets past its targets' count.
+	/// Builds the targets of the downloaded assets, all of them anew, so that they stand in the
+	/// assets' order.
 	/// </summary>
 	public void goSetTrackingConfigurationFile ()
 	{

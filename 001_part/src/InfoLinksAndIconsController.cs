@@ -76,7 +76,8 @@ public class InfoLinksAndIconsController : MonoBehaviour {
 		if(File.Exists( ContentControllerEasyAR.Instance.trackingConfigurationFilePath + ContentControllerEasyAR.Instance.getFileName(filePath) )) {
 			byte[] fileData = File.ReadAllBytes(ContentControllerEasyAR.Instance.trackingConfigurationFilePath + ContentControllerEasyAR.Instance.getFileName(filePath));
 			// The 2x2 size is only a placeholder, because LoadImage replaces the size and format
-			// with those of the decoded image.
+			// with those of the decoded image. The button's texture from the last layout goes.
+			if(chosenButtonTexture) Destroy(chosenButtonTexture);
 			chosenButtonTexture = new Texture2D(2,2,TextureFormat.BGRA32,false);
 	       	chosenButtonTexture.LoadImage(fileData);
 			button.hasTexture = true;
@@ -229,9 +230,9 @@ public class InfoLinksAndIconsController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		// If either container is assigned, both are read below, so in practice both must be set. A
-		// width of container.width+50 makes the bar 50 wider than the container.
-		if(containerPortrait || containerLandscape) {
+		// With both containers assigned, the bar is sized from them. A width of container.width+50
+		// makes the bar 50 wider than the container.
+		if(containerPortrait && containerLandscape) {
 			widthP = containerPortrait.width +50;
 			heightP = containerPortrait.height;
 			
@@ -258,14 +259,12 @@ public class InfoLinksAndIconsController : MonoBehaviour {
 			}
 		} else {
 			
-			widthP = Screen.width;
-			heightP = Screen.height;
+			widthP = Mathf.Min(Screen.width, Screen.height);
+			heightP = Mathf.Max(Screen.width, Screen.height);
 			
-			// Swapping the screen dimensions here gives landscape values when the app starts in
-			// portrait. If it starts in landscape, the "portrait" values are really the landscape
-			// ones.
-			widthLS = Screen.height;
-			heightLS = Screen.width;
+			// The landscape size is the portrait size turned, whichever way the app starts.
+			widthLS = heightP;
+			heightLS = widthP;
 			
 			
 			if(Screen.orientation == ScreenOrientation.LandscapeLeft || Screen.orientation == ScreenOrientation.LandscapeRight){
@@ -290,7 +289,7 @@ public class InfoLinksAndIconsController : MonoBehaviour {
 		// Container changes are polled every frame. A change in either width, or in orientation,
 		// recomputes the bar and rebuilds the buttons, and the icon files are read from disk again
 		// each time.
-		if(containerPortrait || containerLandscape) {
+		if(containerPortrait && containerLandscape) {
 		
 			if(containerPortrait.width+50 != widthP || containerLandscape.width+50 !=widthLS || Screen.orientation != orientation){
 				widthP = containerPortrait.width +50;

@@ -125,9 +125,9 @@ public class InfoLinksController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		// If either container is assigned, both are read below. The extra 50 makes the bar wider
-		// than the container.
-		if(containerPortrait || containerLandscape) {
+		// With both containers assigned, the bar is sized from them. The extra 50 makes the bar
+		// wider than the container.
+		if(containerPortrait && containerLandscape) {
 			widthP = containerPortrait.width +50;
 			heightP = containerPortrait.height;
 			
@@ -156,13 +156,12 @@ public class InfoLinksController : MonoBehaviour {
 			}
 		} else {
 			
-			widthP = Screen.width;
-			heightP = Screen.height;
+			widthP = Mathf.Min(Screen.width, Screen.height);
+			heightP = Mathf.Max(Screen.width, Screen.height);
 			
-			// The screen dimensions are swapped to give the other orientation's size. This only
-			// holds if the app starts in portrait.
-			widthLS = Screen.height;
-			heightLS = Screen.width;
+			// The landscape size is the portrait size turned, whichever way the app starts.
+			widthLS = heightP;
+			heightLS = widthP;
 			
 			
 			if(Screen.orientation == ScreenOrientation.LandscapeLeft || Screen.orientation == ScreenOrientation.LandscapeRight){
@@ -187,7 +186,7 @@ public class InfoLinksController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if(containerPortrait || containerLandscape)
+		if(containerPortrait && containerLandscape)
 		{
 			// Polled each frame. A change in width or orientation rebuilds the whole bar.
 			if(containerPortrait.width+50 != widthP || containerLandscape.width+50 !=widthLS || Screen.orientation != orientation){

@@ -42,7 +42,8 @@ public class IslandController : MonoBehaviour
 
     public void callStopSequence()
     {
-        StopCoroutine(beginSequence());
+        // Every running show stops, wherever it waits between its steps.
+        StopAllCoroutines();
         watertintController.foundTarget(false);
         islandMovementController.foundTarget(false);
 

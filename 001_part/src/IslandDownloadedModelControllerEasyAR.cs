@@ -39,6 +39,7 @@ public class IslandDownloadedModelControllerEasyAR : ImageTargetBehaviour
     private bool showNotAvailable;
 
     private bool tracked;
+    private bool loading;
 
     private Transform root = null;
 
@@ -85,7 +86,9 @@ public class IslandDownloadedModelControllerEasyAR : ImageTargetBehaviour
 
     private void ShowObjects(Transform trans)
     {
-        root.gameObject.SetActive(false);
+        // The content root goes off once, before its children come on, and comes on with them.
+        if (transform == trans)
+            root.gameObject.SetActive(false);
 
         for (int count = 0; count < trans.childCount; count++)
         {
@@ -187,6 +190,7 @@ public class IslandDownloadedModelControllerEasyAR : ImageTargetBehaviour
     {
         Debug.Log("in Unbundle the downloaded assetbundle()");
         loadingImage.SetActive(true);
+        loading = true;
         // The path is plain concatenation, so assetBundleFileName must begin with a path
         // separator.
         url = "file://" + Application.persistentDataPath + assetBundleFileName;
@@ -250,6 +254,10 @@ public class IslandDownloadedModelControllerEasyAR : ImageTargetBehaviour
         {
             Debug.Log("couldn't load the asset. error : " + e);
             notAvailable.SetActive(true);
+            // No model, so no copy: the next find loads again.
+            loadingImage.SetActive(false);
+            loading = false;
+            yield break;
         }
 
         loadingImage.SetActive(false);
@@ -262,6 +270,7 @@ public class IslandDownloadedModelControllerEasyAR : ImageTargetBehaviour
         copiedModel.transform.localPosition = Model.transform.localPosition;
         copiedModel.transform.localRotation = Model.transform.localRotation;
         copiedModel.transform.localScale = Model.transform.localScale;
+        loading = false;
 
         UnityEngine.Debug.Log("waiting for animation to start");
         // Checks tracking once more after a short wait and hides the model if the target was lost
@@ -368,10 +377,10 @@ public class IslandDownloadedModelControllerEasyAR : ImageTargetBehaviour
                         }
 
                     }
-                    else
+                    else if (!loading)
                     {
-                        // No copy yet: either this is the first find or a load is still running. A
-                        // null bundle from the manager starts a new load.
+                        // No copy and no load running: a null bundle from the manager starts a
+                        // new load. A running load shows the model itself, as tracked is set.
                         currentAssetBundleFileName = assetBundleFileName;
                         assetBundle = AssetBundleManager.getAssetBundle(url, markerNo);
 

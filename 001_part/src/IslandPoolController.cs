@@ -16,8 +16,8 @@ public class IslandPoolController : MonoBehaviour
     }
 
     /// <summary>
-    /// true starts the pool rising from its current height. false puts the water level back at
-    /// initialPos.
+    /// true starts the pool rising from its current height. false stops it rising and puts the water
+    /// level back at initialPos.
     /// </summary>
     public void fillPool(bool value)
     {
@@ -27,7 +27,7 @@ public class IslandPoolController : MonoBehaviour
         }
         else
         {
-            StopCoroutine(fillPoolCoroutine());
+            StopAllCoroutines();
             waterLevelMesh.gameObject.transform.localPosition = initialPos.localPosition;
         }
     }

@@ -22,8 +22,8 @@ public class messagesContainerController : MonoBehaviour {
 	public void resetContainers(){
 		
 		
-		// If either container is set, both are read, so both must be assigned.
-		if(containerPortrait || containerLandscape){
+		// With both containers set, the width comes from them.
+		if(containerPortrait && containerLandscape){
 			widthP = containerPortrait.width;
 			heightP = containerPortrait.height;
 			
@@ -85,7 +85,7 @@ public class messagesContainerController : MonoBehaviour {
 	void Update () {
 		// Recomputes when a container width or the orientation changes. Without containers, only
 		// Screen.orientation is compared with the cached value.
-		if(containerPortrait || containerLandscape){
+		if(containerPortrait && containerLandscape){
 			if(containerPortrait.width != widthP || containerLandscape.width != widthLS || orientationHandler.Instance.hasOrientationChanged()){
 				resetContainers();
 			}

@@ -111,11 +111,13 @@ public class orientationController : MonoBehaviour {
         if(showIt == true){
 
             
-			// This runs on every Update while showIt is true, adding the handler to each loaded
-			// target each time.
+			// This runs on every Update while showIt is true; the handler is taken off before it is
+			// added, so each loaded target holds it once.
 			foreach(EasyAR.ImageTargetBaseBehaviour imageTargetBehaviour in
-				myImageTrackerMessagesReciever.LoadedTargetBehaviours)
+				myImageTrackerMessagesReciever.LoadedTargetBehaviours) {
+     		 imageTargetBehaviour.TargetFound -= onAnyMarkerFound;
      		 imageTargetBehaviour.TargetFound += onAnyMarkerFound;
+			}
 			
             if(Screen.orientation == ScreenOrientation.LandscapeLeft || Screen.orientation == ScreenOrientation.LandscapeRight || orientationHandler.Instance.flip)
             {

@@ -42,8 +42,9 @@ public class webviewButton : MonoBehaviour {
 			myFullLabel.gameObject.SetActive(false);
 			myFullTexture.mainTexture = myTexture;
 			float width; 
-			// Small textures are scaled up to the widget height, keeping the aspect ratio.
-			if(myTexture.width < myWidget.width && myTexture.height < myWidget.height) {
+			// Small textures are scaled up to the widget height, keeping the aspect ratio, where
+			// that fits the widget's width; the others are clamped below.
+			if(myTexture.width < myWidget.width && myTexture.height < myWidget.height && ((float)myTexture.width/(float)myTexture.height) * myWidget.height <= myWidget.width) {
 				myFullTexture.height = myWidget.height;
 				width = ((float)myTexture.width/(float)myTexture.height) * myWidget.height;
 				myFullTexture.width = (int)width;

@@ -93,6 +93,12 @@ namespace UnityEngine
 			}
 		}
 
+		// Lets go of the downloaded bytes.
+		public void Dispose ()
+		{
+			data = null;
+		}
+
 		public AudioClip GetAudioClip (bool threeD, bool stream, AudioType audioType)
 		{
 			return new AudioClip { name = Path.GetFileName (url), data = bytes };

@@ -236,6 +236,13 @@ namespace UnityEngine
 					c.done = true;
 		}
 
+		public void StopAllCoroutines ()
+		{
+			foreach (Coroutine c in EngineHost.coroutines)
+				if (c.owner == this)
+					c.done = true;
+		}
+
 		public static void print (object message)
 		{
 			Debug.Log (message);

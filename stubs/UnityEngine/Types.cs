@@ -177,6 +177,11 @@ namespace UnityEngine
 		{
 			return Math.Min (a, b);
 		}
+
+		public static int Max (int a, int b)
+		{
+			return Math.Max (a, b);
+		}
 	}
 
 	// Seeded again by EngineHost.Reset, so that a run gives the same output each time.
