@@ -467,8 +467,9 @@ public class CMSEasyARBehaviour : MonoBehaviour
 	{ 
 		// Every model target is closed, as any of them may be the one on show.
 		for (int i = 0; i < easyarTriggersParent.childCount; i++) {
-			if (easyarTriggersParent.GetChild (i).GetComponent<DownloadedModelControllerEasyAR> ()) {
-				easyarTriggersParent.GetChild (i).GetComponent<DownloadedModelControllerEasyAR> ().CloseModel ();
+			DownloadedModelControllerEasyAR model = easyarTriggersParent.GetChild (i).GetComponent<DownloadedModelControllerEasyAR> ();
+			if (model) {
+				model.CloseModel ();
 			}
 		}
 		closeButton.SetActive (false);

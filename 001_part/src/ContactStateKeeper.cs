@@ -44,7 +44,7 @@ public class ContactStateKeeper : MonoBehaviour
         {
             // Only LandscapeLeft and LandscapeRight count as landscape; every other value takes the
             // portrait branch.
-            if (Screen.orientation == ScreenOrientation.LandscapeLeft || Screen.orientation == ScreenOrientation.LandscapeRight)
+            if (isLandscape(Screen.orientation))
             {
                 Debug.Log("welcome lanscape");
                 orientation = Screen.orientation;
