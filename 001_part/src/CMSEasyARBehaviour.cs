@@ -165,14 +165,14 @@ public class CMSEasyARBehaviour : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns a vector with three values [X,Y,Z] of type JsonFieldsRetriever.TransformPositionType.Scale/Location/Rotation
+	/// Returns a vector with three values [X,Y,Z] of type ContenTransformType.Location/Rotation/Scale
 	/// </summary>
-	/// <returns>The trigger scale.</returns>
-	/// <param name="triggerIndex">Trigger index.</param>
+	/// <returns>The trigger content's transform.</returns>
+	/// <param name="assetIndex">Asset index.</param>
 	/// <param name="transformType">Transform type.</param>
-	public Vector3 getTriggerContentTransform (int triggerIndex, int transformType)
+	public Vector3 getTriggerContentTransform (int assetIndex, ContenTransformType transformType)
 	{
-		return JsonFieldsRetriever.Instance.getTriggerContentTransform (APP_JSON_INDEX, triggerIndex, (ContenTransformType)transformType);
+		return JsonFieldsRetriever.Instance.getTriggerContentTransform (APP_JSON_INDEX, assetIndex, transformType);
 		
 	}
 

@@ -38,10 +38,10 @@ public class FullScreenControllerEasyAR : ImageTargetBehaviour
 	{
 		// The first child is the content root.
 		root = transform.GetChild (0);
-		root.localPosition = CMSEasyARBehaviour.Instance.getTriggerContentTransform (markerNo, 0);
-		root.localEulerAngles = CMSEasyARBehaviour.Instance.getTriggerContentTransform (markerNo, 1);
-		if (CMSEasyARBehaviour.Instance.getTriggerContentTransform (markerNo, 2) != Vector3.zero) {
-			root.localScale = CMSEasyARBehaviour.Instance.getTriggerContentTransform (markerNo, 2);
+		root.localPosition = CMSEasyARBehaviour.Instance.getTriggerContentTransform (markerNo, ContenTransformType.Location);
+		root.localEulerAngles = CMSEasyARBehaviour.Instance.getTriggerContentTransform (markerNo, ContenTransformType.Rotation);
+		if (CMSEasyARBehaviour.Instance.getTriggerContentTransform (markerNo, ContenTransformType.Scale) != Vector3.zero) {
+			root.localScale = CMSEasyARBehaviour.Instance.getTriggerContentTransform (markerNo, ContenTransformType.Scale);
 		}
 	}
 

@@ -101,14 +101,13 @@ public class IslandDownloadedModelControllerEasyAR : ImageTargetBehaviour
 
     private void getTransform()
     {
-        // Index 0 gives the position, 1 the euler angles and 2 the scale for this markerNo. A zero
-        // scale falls back to 1.
-        root.localPosition = CMSEasyARBehaviour.Instance.getTriggerContentTransform(markerNo, 0);
-        root.localEulerAngles = CMSEasyARBehaviour.Instance.getTriggerContentTransform(markerNo, 1);
+        // A zero scale falls back to 1.
+        root.localPosition = CMSEasyARBehaviour.Instance.getTriggerContentTransform(markerNo, ContenTransformType.Location);
+        root.localEulerAngles = CMSEasyARBehaviour.Instance.getTriggerContentTransform(markerNo, ContenTransformType.Rotation);
 
-        if (CMSEasyARBehaviour.Instance.getTriggerContentTransform(markerNo, 2) != Vector3.zero)
+        if (CMSEasyARBehaviour.Instance.getTriggerContentTransform(markerNo, ContenTransformType.Scale) != Vector3.zero)
         {
-            root.localScale = CMSEasyARBehaviour.Instance.getTriggerContentTransform(markerNo, 2);
+            root.localScale = CMSEasyARBehaviour.Instance.getTriggerContentTransform(markerNo, ContenTransformType.Scale);
         }
         else
         {
