@@ -129,7 +129,7 @@ public class CMSEasyARBehaviour : MonoBehaviour
 	/// Sets up image target of the parameter
 	/// ImageTargetBaseBehaviour containing
 	/// </summary>
-	void setUpImageTarget (ImageTargetBaseBehaviour theObject, string imageName, string targetObjectName, int triggerIndex)
+	void setUpImageTarget (ImageTargetBaseBehaviour theObject, string imageName, string targetObjectName, int assetIndex)
 	{
 		// The path matches where the downloader saved the file: persistentDataPath plus "/" plus
 		// the last URL segment.
@@ -206,8 +206,7 @@ public class CMSEasyARBehaviour : MonoBehaviour
 			if (contentPrefabsCreated [i]) {
 				continue;
 			}
-			// j is the asset's trigger count, read once; k walks each trigger.
-			for (int j = JsonFieldsRetriever.Instance.getAssetTriggersCount (APP_JSON_INDEX, i), k = 0; k < j; k++) { // MAKING TRIGGER
+			for (int triggersCount = JsonFieldsRetriever.Instance.getAssetTriggersCount (APP_JSON_INDEX, i), k = 0; k < triggersCount; k++) { // MAKING TRIGGER
 				contentPrefabsCreated [i] |= this.createTrigger (i, k);
 			}
 		}
