@@ -4,7 +4,7 @@ using UnityEngine;
 public class particulasEmision : MonoBehaviour {
 	
 	public	ParticleSystem[] particulas;
-	private int anima_textos = 0;
+	private int anima_particulas = 0;
 	private float time_;
 
 	// Use this for initialization
@@ -28,10 +28,10 @@ public class particulasEmision : MonoBehaviour {
 			// The first burst comes 11.5 seconds after detection, 3.5 seconds after the island
 			// starts rising at 8 seconds.
 			time_ = Time.time + 3.5f + 8;
-			anima_textos = 1;
+			anima_particulas = 1;
 		
 		}else
-			anima_textos = 0;
+			anima_particulas = 0;
 	}
 	
 	private void activatrParticles(){
@@ -46,7 +46,7 @@ public class particulasEmision : MonoBehaviour {
 	
 	// Update is called once per frame
 	public virtual void Update () {
-		switch (anima_textos){
+		switch (anima_particulas){
 			case 1:
 				if(time_ < Time.time){
 				Debug.Log("primero");
@@ -58,7 +58,7 @@ public class particulasEmision : MonoBehaviour {
 					activatrParticles();
 					activatrParticles();
 					activatrParticles();
-					anima_textos ++ ;
+					anima_particulas ++ ;
 				}				
 				break;			
 			case 2:
@@ -73,7 +73,7 @@ public class particulasEmision : MonoBehaviour {
 						activatrParticles();
 						activatrParticles();
 						activatrParticles();
-						anima_textos ++ ;
+						anima_particulas ++ ;
 					}
 				}
 				break;
@@ -88,7 +88,7 @@ public class particulasEmision : MonoBehaviour {
 					activatrParticles();
 					activatrParticles();
 					
-					anima_textos ++ ;
+					anima_particulas ++ ;
 				}
 				break;	
 			case 4:
@@ -102,7 +102,7 @@ public class particulasEmision : MonoBehaviour {
 					activatrParticles();
 					
 					time_ = Time.time + 4.5f;
-					anima_textos ++ ;
+					anima_particulas ++ ;
 				}
 				break;		
 			case 5:
@@ -116,7 +116,7 @@ public class particulasEmision : MonoBehaviour {
 					activatrParticles();
 					activatrParticles();
 					time_ = Time.time + 4.5f;
-					anima_textos ++ ;
+					anima_particulas ++ ;
 				}
 				break;
 		}
