@@ -217,7 +217,7 @@ public class IslandDownloadedModelControllerEasyAR : ImageTargetBehaviour
             Model.transform.localScale = new Vector3(0.22f, 0.22f, 0.22f);
             Model.transform.localPosition = Vector3.zero;
 
-            residentObject = GameObject.Instantiate(residentObjectPrefab) as GameObject;
+            residentObject = GameObject.Instantiate(residentObjectPrefab);
             residentObject.transform.parent = root.GetChild(0);
             residentObject.transform.localPosition = Vector3.zero;
             residentObject.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -263,7 +263,7 @@ public class IslandDownloadedModelControllerEasyAR : ImageTargetBehaviour
 
         // The copy is made after the load and kept inactive. Later finds use it instead of loading
         // the bundle again.
-        copiedModel = Instantiate(Model) as GameObject;
+        copiedModel = Instantiate(Model);
         copiedModel.SetActive(false);
         copiedModel.transform.parent = root.GetChild(0);
         copiedModel.transform.localPosition = Model.transform.localPosition;
@@ -343,7 +343,7 @@ public class IslandDownloadedModelControllerEasyAR : ImageTargetBehaviour
                         {
                             DestroyImmediate(residentObject);
                         }
-                        residentObject = GameObject.Instantiate(residentObjectPrefab) as GameObject;
+                        residentObject = GameObject.Instantiate(residentObjectPrefab);
                         residentObject.transform.parent = root.GetChild(0);
                         residentObject.transform.localPosition = Vector3.zero;
                         residentObject.transform.localScale = new Vector3(1f, 1f, 1f);
