@@ -305,10 +305,8 @@ public class AssetRowScript : MonoBehaviour, IComparable<AssetRowScript>, IEquat
 
 	string getFileName (string link)
 	{
-		string temp = link;
 		// Everything after the last '/'; a link without '/' is returned whole.
-		temp = temp.Substring (temp.LastIndexOf ('/') + 1);
-		return temp;
+		return link.Substring (link.LastIndexOf ('/') + 1);
 	}
 
 	bool checkLinkIfEmptyOrNull (string link)

@@ -87,11 +87,9 @@ public class CMSEasyARBehaviour : MonoBehaviour
 	/// <param name="link">Link.</param>
 	public string getFileName (string link)
 	{
-		string temp = link;
-		if (checkLinkIfEmptyOrNull (temp)) {
+		if (checkLinkIfEmptyOrNull (link)) {
 			// Keeps the leading '/', so the result can be appended straight to persistentDataPath.
-			temp = temp.Substring (temp.LastIndexOf ('/'));
-			return temp;
+			return link.Substring (link.LastIndexOf ('/'));
 		}
 		return null;
 	}
@@ -102,10 +100,8 @@ public class CMSEasyARBehaviour : MonoBehaviour
 	/// <param name="link">Link.</param>
 	public string getFileNameWithNoSlash (string link)
 	{
-		string temp = link;
-		if (checkLinkIfEmptyOrNull (temp)) {
-			temp = temp.Substring (temp.LastIndexOf ('/') + 1);
-			return temp;
+		if (checkLinkIfEmptyOrNull (link)) {
+			return link.Substring (link.LastIndexOf ('/') + 1);
 		}
 		return null;
 	}
