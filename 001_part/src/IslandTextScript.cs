@@ -43,7 +43,7 @@ public class IslandTextScript : MonoBehaviour
         {
             // Each frame the alpha moves 1.5 * deltaTime of the remaining gap toward alphaValor.
             // At 60 fps that is 2.5% per frame.
-            if (texture) texture.alpha = Mathf.Lerp(texture.color.a, alphaValor, 1.5f * 1 * Time.deltaTime);
+            if (texture) texture.alpha = Mathf.Lerp(texture.color.a, alphaValor, 1.5f * Time.deltaTime);
         }
     }
 }
