@@ -192,7 +192,7 @@ public class CMSEasyARBehaviour : MonoBehaviour
 		this.nodesNo = JsonFieldsRetriever.Instance.getAssetsCount (APP_JSON_INDEX);
 		// contentPrefabsCreated marks each asset whose targets are built, so that only the others are
 		// built, whatever number of triggers each has; with no targets left, every asset is built anew.
-		if (easyarTriggersParent.transform.childCount == 0) {
+		if (easyarTriggersParent.childCount == 0) {
 			contentPrefabsCreated = new List<bool> ();
 		}
 		while (contentPrefabsCreated.Count < nodesNo) {

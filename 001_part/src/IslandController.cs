@@ -64,10 +64,10 @@ public class IslandController : MonoBehaviour
     {
         // Expects root/Island2, root/Mar/sea and Island2/Group001/poolWaterLevel inside the model.
         // If any of these children is missing, the chained lookup throws.
-        islandFbx = islandModel.transform.Find("root").transform.transform.Find("Island2").gameObject;
+        islandFbx = islandModel.transform.Find("root").Find("Island2").gameObject;
         islandMovementController.island = islandFbx.transform;
-        watertintController.myMaterial = islandModel.transform.Find("root").transform.transform.Find("Mar").transform.Find("sea").gameObject.GetComponent<Renderer>();
-        islandPoolController.waterLevelMesh = islandFbx.transform.Find("Group001").transform.Find("poolWaterLevel").gameObject;
+        watertintController.myMaterial = islandModel.transform.Find("root").Find("Mar").Find("sea").gameObject.GetComponent<Renderer>();
+        islandPoolController.waterLevelMesh = islandFbx.transform.Find("Group001").Find("poolWaterLevel").gameObject;
     }
 
     private IEnumerator beginSequence()

@@ -28,7 +28,7 @@ public class IslandPoolController : MonoBehaviour
         else
         {
             StopAllCoroutines();
-            waterLevelMesh.gameObject.transform.localPosition = initialPos.localPosition;
+            waterLevelMesh.transform.localPosition = initialPos.localPosition;
         }
     }
 
@@ -38,9 +38,9 @@ public class IslandPoolController : MonoBehaviour
     /// </summary>
     private IEnumerator fillPoolCoroutine()
     {
-        while (waterLevelMesh.gameObject.transform.localPosition.y < EndPosition.localPosition.y)
+        while (waterLevelMesh.transform.localPosition.y < EndPosition.localPosition.y)
         {
-            waterLevelMesh.gameObject.transform.localPosition = new Vector3(waterLevelMesh.gameObject.transform.localPosition.x, waterLevelMesh.gameObject.transform.localPosition.y + 0.02f, waterLevelMesh.gameObject.transform.localPosition.z);
+            waterLevelMesh.transform.localPosition = new Vector3(waterLevelMesh.transform.localPosition.x, waterLevelMesh.transform.localPosition.y + 0.02f, waterLevelMesh.transform.localPosition.z);
             yield return null;
         }
     }
