@@ -111,7 +111,7 @@ public class IslandDownloadedModelControllerEasyAR : ImageTargetBehaviour
         }
         else
         {
-            root.localScale = new Vector3(1f, 1f, 1f);
+            root.localScale = Vector3.one;
         }
     }
 
@@ -220,7 +220,7 @@ public class IslandDownloadedModelControllerEasyAR : ImageTargetBehaviour
             residentObject = GameObject.Instantiate(residentObjectPrefab);
             residentObject.transform.parent = root.GetChild(0);
             residentObject.transform.localPosition = Vector3.zero;
-            residentObject.transform.localScale = new Vector3(1f, 1f, 1f);
+            residentObject.transform.localScale = Vector3.one;
             islandController = residentObject.GetComponent<IslandController>();
             islandController.islandModel = Model;
             // Tracking can change while the bundle and audio load, so the current state decides
@@ -346,7 +346,7 @@ public class IslandDownloadedModelControllerEasyAR : ImageTargetBehaviour
                         residentObject = GameObject.Instantiate(residentObjectPrefab);
                         residentObject.transform.parent = root.GetChild(0);
                         residentObject.transform.localPosition = Vector3.zero;
-                        residentObject.transform.localScale = new Vector3(1f, 1f, 1f);
+                        residentObject.transform.localScale = Vector3.one;
                         islandController = residentObject.GetComponent<IslandController>();
                         islandController.islandModel = copiedModel;
                         if (tracked)
