@@ -28,14 +28,11 @@ public class logoControl : MonoBehaviour {
 	public virtual void Update () {
 		
 		if(animar && timer < Time.time ){
-			float alpha_ ;
-		
 			switch (estado){
 				case 0:
 					// Fading in at 0.4 per second takes 2.5 seconds to reach full alpha.
-					alpha_ = Mathf.MoveTowards(imagen.color.a, 1, 0.4f * Time.deltaTime);
 					Color color_ = imagen.color;
-					color_.a = alpha_;
+					color_.a = Mathf.MoveTowards(imagen.color.a, 1, 0.4f * Time.deltaTime);
 					imagen.color = color_;
 					// Fade-out starts time_desaparecer seconds after fade-in began, even if alpha
 					// has not reached 1.
@@ -43,12 +40,10 @@ public class logoControl : MonoBehaviour {
 						estado = 1;
 				break;
 				case 1:
-					float alpha_0 ;
 					// Fading out at 0.6 per second takes about 1.7 seconds from full alpha; the
 					// state then stays here until the next detection.
-					alpha_0 = Mathf.MoveTowards(imagen.color.a, 0, 0.6f * Time.deltaTime);
 					Color color_0 = imagen.color;
-					color_0.a = alpha_0;
+					color_0.a = Mathf.MoveTowards(imagen.color.a, 0, 0.6f * Time.deltaTime);
 					imagen.color = color_0;
 				break;
 			}
