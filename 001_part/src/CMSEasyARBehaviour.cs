@@ -224,10 +224,7 @@ public class CMSEasyARBehaviour : MonoBehaviour
 		// 1; otherwise nothing is created and false is returned.
 		if(checkIfFileIsInMemory(trackingConfigurationFilePath + getFileName(JsonFieldsRetriever.Instance.getTriggerLink (APP_JSON_INDEX, i, triggerIndex)))  && JsonFieldsRetriever.Instance.getAssetActive (APP_JSON_INDEX, i) == 1) {
 
-			bool hasInfoURL = false;
-			if (JsonFieldsRetriever.Instance.getTriggerInfoLinksCount (APP_JSON_INDEX, i) > 0) {
-				hasInfoURL = JsonFieldsRetriever.Instance.getTriggerInfoLinksCount (APP_JSON_INDEX, i) > 0;
-			}
+			bool hasInfoURL = JsonFieldsRetriever.Instance.getTriggerInfoLinksCount (APP_JSON_INDEX, i) > 0;
 
 			int currentAssetMode = JsonFieldsRetriever.Instance.getAssetMode (APP_JSON_INDEX, i);
 			// Modes 1 to 6 choose fullscreen video, plane video, TV screen, model, island model or
